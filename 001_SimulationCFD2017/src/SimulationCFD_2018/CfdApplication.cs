@@ -1,0 +1,29 @@
+/*
+ * Declares the add-in's Revit application entry point, whose OnShutdown reports success to Revit
+ * when the host closes and does no cleanup work of its own.
+ */
+using System.Windows;
+using System.Windows.Media.Animation;
+using Autodesk.Revit.ApplicationServices;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.ExtensibleStorage;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+
+namespace SimulationCFD_2018
+{
+	[Journaling(JournalingMode.NoCommandData)]
+	[Transaction(TransactionMode.Automatic)]
+	public class CfdApplication : IExternalApplication
+	{
+		public virtual Result OnShutdown(UIControlledApplication application)
+		{
+			return Result.Succeeded;
+		}
+
+		public CfdApplication()
+		{
+		}
+	}
+}
