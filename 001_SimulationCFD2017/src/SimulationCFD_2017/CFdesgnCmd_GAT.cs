@@ -10,8 +10,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
-using Autodesk.Revit.DB.IFC;
-
 namespace SimulationCFD_2017
 {
     [TransactionAttribute(TransactionMode.Automatic)]
@@ -20,6 +18,14 @@ namespace SimulationCFD_2017
     {
         public CFdesgnCmd_GAT()
         {
+        }
+
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            using (CFdesgnCmd command = new CFdesgnCmd())
+            {
+                return command.Execute(commandData, ref message, elements);
+            }
         }
 
         private void ReleaseResources()

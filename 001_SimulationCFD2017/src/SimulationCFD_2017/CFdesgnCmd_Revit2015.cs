@@ -10,8 +10,6 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
-using Autodesk.Revit.DB.IFC;
-
 namespace SimulationCFD_2017
 {
     [TransactionAttribute(TransactionMode.Automatic)]
@@ -20,6 +18,20 @@ namespace SimulationCFD_2017
     {
         public CFdesgnCmd()
         {
+        }
+
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+            UIApplication uiApp = commandData.Application;
+            string psidFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(),
+                uiApp.ActiveUIDocument.Document.Title + ".psid");
+            if (-1 == RevitLauncher.RevitLauncher.writePsidFile(psidFile, uiApp))
+            {
+                message = "The PSID file " + psidFile + " could not be written";
+                return Result.Failed;
+            }
+            TaskDialog.Show("PSID file", psidFile);
+            return Result.Succeeded;
         }
 
         private void ReleaseResources()

@@ -11,6 +11,11 @@ namespace SimulationCFD_2017
     [TransactionAttribute(Autodesk.Revit.Attributes.TransactionMode.Automatic)]
     public partial class CfdApplication : Autodesk.Revit.UI.IExternalApplication
     {
+        public Result OnStartup(UIControlledApplication application)
+        {
+            return Result.Succeeded;
+        }
+
         public Result OnShutdown(UIControlledApplication application)
         {
             // Returning Succeeded unconditionally means any cleanup added later must run before

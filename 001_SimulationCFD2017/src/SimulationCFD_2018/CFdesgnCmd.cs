@@ -12,7 +12,6 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.Events;
 
 namespace SimulationCFD_2018
 {
@@ -22,6 +21,20 @@ namespace SimulationCFD_2018
 	{
 		public CFdesgnCmd()
 		{
+		}
+
+		public virtual Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+		{
+			UIApplication uiApp = commandData.Application;
+			string psidFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(),
+				uiApp.ActiveUIDocument.Document.Title + ".psid");
+			if (-1 == RevitLauncher.RevitLauncher.writePsidFile(psidFile, uiApp))
+			{
+				message = "The PSID file " + psidFile + " could not be written";
+				return Result.Failed;
+			}
+			TaskDialog.Show("PSID file", psidFile);
+			return Result.Succeeded;
 		}
 
 		private void ReleaseResources()

@@ -12,7 +12,6 @@ using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.Events;
 using Microsoft.Win32;
 
 namespace SimulationCFD_2018
@@ -43,6 +42,14 @@ namespace SimulationCFD_2018
 
 		public CFdesgnCmd_GAT()
 		{
+		}
+
+		public virtual Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+		{
+			using (CFdesgnCmd command = new CFdesgnCmd())
+			{
+				return command.Execute(commandData, ref message, elements);
+			}
 		}
 	}
 }

@@ -7,9 +7,7 @@ using System.Windows.Media.Animation;
 using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.ExtensibleStorage;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.Selection;
 
 namespace SimulationCFD_2018
 {
@@ -17,6 +15,11 @@ namespace SimulationCFD_2018
 	[Transaction(TransactionMode.Automatic)]
 	public class CfdApplication : IExternalApplication
 	{
+		public virtual Result OnStartup(UIControlledApplication application)
+		{
+			return Result.Succeeded;
+		}
+
 		public virtual Result OnShutdown(UIControlledApplication application)
 		{
 			return Result.Succeeded;
