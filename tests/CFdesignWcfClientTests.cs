@@ -20,7 +20,7 @@ namespace Tests
         {
             string serviceFolder = Built.Folder("stubs/CFdesignSvc");
             service = Built.Start("mono", serviceFolder, Path.Combine(serviceFolder, "CFdesignSvc.exe"));
-            mailServer = Built.Start("/usr/bin/python3", MailFolder.Substring(0, MailFolder.LastIndexOf('/')),
+            mailServer = Built.Start("/usr/bin/python3", Path.GetTempPath(),
                 "-m", "aiosmtpd", "-n", "-l", "127.0.0.1:2525", "-c", "aiosmtpd.handlers.Mailbox", MailFolder);
             foreach (int port in new[] { 2525, 8733, 8734 })
             {
@@ -75,7 +75,7 @@ namespace Tests
         [InlineData(NetTcp)]
         public void EmailReachesEveryRecipientWithItsAttachments(string uri)
         {
-            string folder = Path.Combine(fixture.MailFolder, "..", Guid.NewGuid().ToString());
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
             string f1 = Path.Combine(folder, "f1.txt"), f2 = Path.Combine(folder, "f2.bin"), big = Path.Combine(folder, "big.bin");
             File.WriteAllText(f1, "first file");

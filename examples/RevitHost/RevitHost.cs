@@ -47,7 +47,7 @@ namespace RevitHost
             Console.WriteLine("OnShutdown: " + application.OnShutdown(controlledApplication));
         }
 
-        // A wall of a basic wall type and a family instance moved 2 feet along X, each one box.
+        // A wall of a basic wall type and a family instance moved 2 feet along X and 1 along Y, each one box.
         public static Document BuildDocument(string title, DisplayUnit units)
         {
             Document document = new Document { Title = title, DisplayUnitSystem = units, ActiveView = new View { ViewType = ViewType.ThreeD } };
