@@ -45,6 +45,25 @@ namespace Tests
             Assert.Equal(-1, RevitLauncher.RevitLauncher.writePsidFile(Path.Combine(Path.GetTempPath(), "no-such-folder", "PsidTest.psid"), uiApp));
         }
 
+        [Fact]
+        public void PsidFileHoldsInstanceSolidsOfAnElementWithNoCategoryOrWithOtherGeometryFirst()
+        {
+            Document document = RevitHost.Program.BuildDocument("PsidTest", DisplayUnit.IMPERIAL);
+            FamilyInstance desk = (FamilyInstance)document.Elements[3];
+            document.Add(new FamilyInstance
+            {
+                Name = desk.Name, Category = desk.Category, Symbol = desk.Symbol, Location = new Location(),
+                Geometry = new GeometryElement(new Solid(new Face[0]), desk.Geometry.Single()),
+            });
+            desk.Category = null;
+            string file = Path.Combine(Path.GetTempPath(), "PsidTest-instances.psid");
+
+            Assert.Equal(0, RevitLauncher.RevitLauncher.writePsidFile(file, Open(document)));
+            string psid = File.ReadAllText(file);
+            Assert.Contains("CFDesignPart::/:Desk:1525 x 762mm::_4_1\r\n24,12,0,84,42,30\r\n", psid);
+            Assert.Contains("CFDesignPart::/Furniture:Desk:1525 x 762mm::Furniture_5_1\r\n24,12,0,84,42,30\r\n", psid);
+        }
+
         [Theory]
         [InlineData(typeof(SimulationCFD_2017.CFdesgnCmd))]
         [InlineData(typeof(SimulationCFD_2017.CFdesgnCmd_GAT))]

@@ -624,20 +624,30 @@ internal partial class Module1
 		applicationMenu.IsDocumentGroupByButtonVisible = false;
 		System.Windows.Rect placementRectangle = applicationMenu.PlacementRectangle;
 		placementRectangle.X = 0.0;
+		applicationMenu.PlacementRectangle = placementRectangle;
 		System.Windows.Rect placementRectangle2 = applicationMenu.PlacementRectangle;
 		placementRectangle2.Y = 0.0;
+		applicationMenu.PlacementRectangle = placementRectangle2;
 		System.Windows.Rect placementRectangle3 = applicationMenu.PlacementRectangle;
 		placementRectangle3.Width = 0.0;
+		applicationMenu.PlacementRectangle = placementRectangle3;
 		System.Windows.Rect placementRectangle4 = applicationMenu.PlacementRectangle;
 		placementRectangle4.Height = 0.0;
+		applicationMenu.PlacementRectangle = placementRectangle4;
 	}
 
 	internal unsafe static void LoadApplicationMenuContent(ApplicationMenuImp* self, char* pszFile)
 	{
 		XmlTextReader xmlTextReader = new XmlTextReader(new string(pszFile));
 		xmlTextReader.XmlResolver = null;
-		ComponentManager.ApplicationMenu.MenuContent = (MenuContent)XamlReader.Load(xmlTextReader);
-		xmlTextReader.Close();
+		try
+		{
+			ComponentManager.ApplicationMenu.MenuContent = (MenuContent)XamlReader.Load(xmlTextReader);
+		}
+		finally
+		{
+			xmlTextReader.Close();
+		}
 	}
 
 	internal unsafe static void AddRecentDocument(ApplicationMenuImp* self, char* pszFile)
@@ -697,6 +707,7 @@ internal partial class Module1
 			Module1.DestructInfoCenterHost(Module1.nd);
 			Module1.delete(ptr);
 		}
+		Module1.nd = null;
 	}
 
 	internal unsafe static void* DeleteInfoCenterHost(InfoCenterHost* self, uint flags)
@@ -1785,7 +1796,7 @@ internal partial class Module1
 	internal unsafe static void VaultLogout(vaultImp* self)
 	{
 		VaultLibrary.ConnectionManager.LogOut(Module1.ConnectionRootValue((at*)self));
-		Module1.ConnectionRootValue((at*)self);
+		Module1.AssignConnectionRoot((at*)self, (Connection)null);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]

@@ -337,7 +337,7 @@ namespace RevitLauncher
                     //
                     if (null == geoInstance)
                     {
-                        return;
+                        continue;
                     }
 
                     int ii = 0;
@@ -386,7 +386,7 @@ namespace RevitLauncher
                             //
                             string[] elementWords =
                                 inElement.GetType().ToString().Split(new char[] { '.' });
-                            solidName = inElement.Category.Name + ":" +
+                            solidName = inElement.Category?.Name + ":" +
                                 elementWords[elementWords.Length - 1] + ":" + inElement.Name;
                         }
                         else
@@ -394,7 +394,7 @@ namespace RevitLauncher
                             //
                             // Get the name of the solid.
                             //
-                            solidName = inElement.Category.Name + ":" +
+                            solidName = inElement.Category?.Name + ":" +
                                 instance.Symbol.Family.Name + ":" + inElement.Name;
                         }
 

@@ -26,6 +26,7 @@ namespace CFdesignWcfClient {
 
         static void Main(string[] args) {
             if (args.Length > 0) {
+                CFdesignSvcClient client = null;
                 try {
                     string username = String.Empty;
                     // The first argument is always taken as the endpoint URI, even if it looks
@@ -33,7 +34,7 @@ namespace CFdesignWcfClient {
                     // SMTP lookup; the service address itself comes from configuration.
                     string endpointURI = args[0];
                     bool keepgoing = true;
-                    CFdesignSvcClient client = SetupClient(endpointURI);
+                    client = SetupClient(endpointURI);
                     // The binding is identified by comparing its full type name as a string. The
                     // custom (http) binding takes user-name credentials from -u and -p, and that
                     // username is also sent to GetLicenses and RequestLicense; on the net.tcp
@@ -101,6 +102,9 @@ namespace CFdesignWcfClient {
                     }
                     client.Close();
                 } catch (Exception e) {
+                    if (client != null) {
+                        client.Abort();
+                    }
                     // Only one level of nesting is unwrapped: when an inner exception exists, its
                     // message replaces the outer one.
                     string error = e.Message;
@@ -313,7 +317,7 @@ namespace CFdesignWcfClient {
             try {
                 if (args != null && args.Length > 0) {
                     for (int i = 0; i < args.Length; i++) {
-                        if (args[i].Substring(0, 1) == "-" || args[i].Substring(0, 1) == "/") {
+                        if (args[i].StartsWith("-", StringComparison.Ordinal) || args[i].StartsWith("/", StringComparison.Ordinal)) {
                             if (args[i].Substring(1).ToLower() == getArg.ToLower()) {
                                 ret = args[i + 1];
                             }
@@ -335,7 +339,7 @@ namespace CFdesignWcfClient {
             try {
                 if (args != null && args.Length > 0) {
                     for (int i = 0; i < args.Length; i++) {
-                        if (args[i].Substring(0, 1) == "-" || args[i].Substring(0, 1) == "/") {
+                        if (args[i].StartsWith("-", StringComparison.Ordinal) || args[i].StartsWith("/", StringComparison.Ordinal)) {
                             if (args[i].Substring(1).ToLower() == getArg.ToLower()) {
                                 ret = true;
                             }
