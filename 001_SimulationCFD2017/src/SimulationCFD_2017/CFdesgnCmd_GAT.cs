@@ -4,7 +4,6 @@
  * repeated.
  */
 using System;
-using System.Windows.Forms;
 
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;

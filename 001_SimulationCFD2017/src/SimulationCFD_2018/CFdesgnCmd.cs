@@ -2,13 +2,7 @@
  * Declares a Revit external command that follows the standard dispose pattern: the public Dispose
  * calls the virtual Dispose(true), which runs ReleaseResources, and then suppresses finalization.
  */
-using Microsoft.Win32;
 using System;
-using System.Runtime.CompilerServices;
-using System.Runtime.InteropServices;
-using System.Windows;
-using System.Windows.Forms;
-using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -41,7 +35,7 @@ namespace SimulationCFD_2018
 		{
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			// Only the managed path (disposing true) reaches ReleaseResources, and a call with
 			// false has no effect.

@@ -2,11 +2,7 @@
  * Declares the add-in's Revit application entry point, whose OnShutdown reports success to Revit
  * when the host closes and does no cleanup work of its own.
  */
-using System.Windows;
-using System.Windows.Media.Animation;
-using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.Attributes;
-using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 
 namespace SimulationCFD_2018

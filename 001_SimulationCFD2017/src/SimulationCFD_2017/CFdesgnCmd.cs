@@ -4,7 +4,6 @@
  * class extend the cleanup.
  */
 using System;
-using System.Windows.Forms;
 
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
