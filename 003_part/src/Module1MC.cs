@@ -191,7 +191,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonItemHost(RibbonItemHost* self, uint flags)
 	{
-		Module1.arb(self);
+		Module1.DestructRibbonItemHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -201,7 +201,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonListHost(RibbonListHost* self, uint flags)
 	{
-		Module1.arm(self);
+		Module1.DestructRibbonListHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -211,7 +211,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonComboHost(RibbonComboHost* self, uint flags)
 	{
-		Module1.arv(self);
+		Module1.DestructRibbonComboHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -221,7 +221,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonLabelHost(RibbonLabelHost* self, uint flags)
 	{
-		Module1.arw(self);
+		Module1.DestructRibbonLabelHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -231,7 +231,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonCommandItemHost(RibbonCommandItemHost* self, uint flags)
 	{
-		Module1.arx(self);
+		Module1.DestructRibbonCommandItemHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -241,7 +241,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonCheckBoxHost(RibbonCheckBoxHost* self, uint flags)
 	{
-		Module1.asc(self);
+		Module1.DestructRibbonCheckBoxHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -251,7 +251,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonMenuItemHost(RibbonMenuItemHost* self, uint flags)
 	{
-		Module1.asd(self);
+		Module1.DestructRibbonMenuItemHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -261,7 +261,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonButtonHost(RibbonButtonHost* self, uint flags)
 	{
-		Module1.ase(self);
+		Module1.DestructRibbonButtonHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -271,7 +271,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonToggleButtonHost(RibbonToggleButtonHost* self, uint flags)
 	{
-		Module1.asf(self);
+		Module1.DestructRibbonToggleButtonHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -281,7 +281,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonListButtonHost(RibbonListButtonHost* self, uint flags)
 	{
-		Module1.asg(self);
+		Module1.DestructRibbonListButtonHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -291,7 +291,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonRadioButtonGroupHost(RibbonRadioButtonGroupHost* self, uint flags)
 	{
-		Module1.asu(self);
+		Module1.DestructRibbonRadioButtonGroupHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -301,7 +301,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonSplitButtonHost(RibbonSplitButtonHost* self, uint flags)
 	{
-		Module1.asv(self);
+		Module1.DestructRibbonSplitButtonHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -311,7 +311,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonMenuButtonHost(RibbonMenuButtonHost* self, uint flags)
 	{
-		Module1.asw(self);
+		Module1.DestructRibbonMenuButtonHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -321,7 +321,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonCheckListButtonHost(RibbonCheckListButtonHost* self, uint flags)
 	{
-		Module1.asx(self);
+		Module1.DestructRibbonCheckListButtonHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -331,7 +331,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonSliderHost(RibbonSliderHost* self, uint flags)
 	{
-		Module1.asy(self);
+		Module1.DestructRibbonSliderHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -341,7 +341,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonSpinnerHost(RibbonSpinnerHost* self, uint flags)
 	{
-		Module1.asz(self);
+		Module1.DestructRibbonSpinnerHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -351,7 +351,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonDoubleSpinnerHost(RibbonDoubleSpinnerHost* self, uint flags)
 	{
-		Module1.atf(self);
+		Module1.DestructRibbonDoubleSpinnerHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -361,7 +361,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonTextBoxHost(RibbonTextBoxHost* self, uint flags)
 	{
-		Module1.atm(self);
+		Module1.DestructRibbonTextBoxHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -371,7 +371,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonRowPanelHost(RibbonRowPanelHost* self, uint flags)
 	{
-		Module1.atn(self);
+		Module1.DestructRibbonRowPanelHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -381,7 +381,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonFoldPanelHost(RibbonFoldPanelHost* self, uint flags)
 	{
-		Module1.atr(self);
+		Module1.DestructRibbonFoldPanelHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -391,11 +391,11 @@ internal partial class Module1
 
 	internal unsafe static void DestroyAirlookManagerInstance()
 	{
-		if (Module1.fu != null)
+		if (Module1.airlookManager != null)
 		{
-			Module1.delete((void*)Module1.fu);
+			Module1.delete(Module1.airlookManager);
 		}
-		Module1.fu = null;
+		Module1.airlookManager = null;
 	}
 
 	internal unsafe static void* DeleteAirlookManager(AirlookManager* self, uint flags)
@@ -409,7 +409,7 @@ internal partial class Module1
 
 	internal unsafe static AirlookManager* GetAirlookManager()
 	{
-		return Module1.fu;
+		return Module1.airlookManager;
 	}
 
 	internal unsafe static void SetAirlookManagerString(AirlookManager* self, char* value)
@@ -525,13 +525,13 @@ internal partial class Module1
 
 	internal unsafe static void DestroyApplicationMenuHostInstance()
 	{
-		ApplicationMenuHost* ptr = Module1.md;
-		if (Module1.md != null)
+		ApplicationMenuHost* ptr = Module1.applicationMenuHost;
+		if (Module1.applicationMenuHost != null)
 		{
-			Module1.DestructApplicationMenuHost(Module1.md);
+			Module1.DestructApplicationMenuHost(Module1.applicationMenuHost);
 			Module1.delete(ptr);
 		}
-		Module1.md = null;
+		Module1.applicationMenuHost = null;
 	}
 
 	internal unsafe static void* DeleteApplicationMenuHost(ApplicationMenuHost* self, uint flags)
@@ -546,7 +546,7 @@ internal partial class Module1
 
 	internal unsafe static ApplicationMenuHost* GetApplicationMenuHost()
 	{
-		return Module1.md;
+		return Module1.applicationMenuHost;
 	}
 
 	internal unsafe static void ConfigureApplicationMenu(ApplicationMenuHost* self)
@@ -701,13 +701,13 @@ internal partial class Module1
 
 	internal unsafe static void DestroyInfoCenterHostInstance()
 	{
-		InfoCenterHost* ptr = Module1.nd;
-		if (Module1.nd != null)
+		InfoCenterHost* ptr = Module1.infoCenterHost;
+		if (Module1.infoCenterHost != null)
 		{
-			Module1.DestructInfoCenterHost(Module1.nd);
+			Module1.DestructInfoCenterHost(Module1.infoCenterHost);
 			Module1.delete(ptr);
 		}
-		Module1.nd = null;
+		Module1.infoCenterHost = null;
 	}
 
 	internal unsafe static void* DeleteInfoCenterHost(InfoCenterHost* self, uint flags)
@@ -722,7 +722,7 @@ internal partial class Module1
 
 	internal unsafe static InfoCenterHost* GetInfoCenterHost()
 	{
-		return Module1.nd;
+		return Module1.infoCenterHost;
 	}
 
 	internal unsafe static void DestructInfoCenterHost(InfoCenterHost* self)
@@ -796,13 +796,13 @@ internal partial class Module1
 
 	internal unsafe static void DestroyQuickAccessToolBarHostInstance()
 	{
-		QuickAccessToolBarHost* ptr = Module1.ny;
-		if (Module1.ny != null)
+		QuickAccessToolBarHost* ptr = Module1.quickAccessToolBarHost;
+		if (Module1.quickAccessToolBarHost != null)
 		{
-			Module1.DestructQuickAccessToolBarHost(Module1.ny);
+			Module1.DestructQuickAccessToolBarHost(Module1.quickAccessToolBarHost);
 			Module1.delete(ptr);
 		}
-		Module1.ny = null;
+		Module1.quickAccessToolBarHost = null;
 	}
 
 	internal unsafe static void* DeleteQuickAccessToolBarHost(QuickAccessToolBarHost* self, uint flags)
@@ -817,7 +817,7 @@ internal partial class Module1
 
 	internal unsafe static QuickAccessToolBarHost* GetQuickAccessToolBarHost()
 	{
-		return Module1.ny;
+		return Module1.quickAccessToolBarHost;
 	}
 
 	internal unsafe static QuickAccessToolBarHost* ConstructQuickAccessToolBarHost(QuickAccessToolBarHost* self)
@@ -830,7 +830,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = Module1.amt(ptr);
+				ptr2 = Module1.ConstructQuickAccessToolBarImp(ptr);
 				flag = true;
 			}
 			else
@@ -940,7 +940,7 @@ internal partial class Module1
 
 	internal unsafe static void DestructQuickAccessToolBarImp(QuickAccessToolBarImp* self)
 	{
-		Module1.FreeStringRoot((af*)self);
+		Module1.FreeStringRoot((StringRoot*)self);
 	}
 
 	internal unsafe static void AddSaveShareButton(QuickAccessToolBarImp* self, char* text)
@@ -1017,29 +1017,29 @@ internal partial class Module1
 
 	internal unsafe static void LoadQuickAccessState(QuickAccessToolBarImp* self)
 	{
-		string path = new string(Module1.aju(Module1.GetAirlookManager())) + "\\" + Module1.GetStringRoot((af*)self);
+		string path = new string(Module1.aju(Module1.GetAirlookManager())) + "\\" + Module1.GetStringRoot((StringRoot*)self);
 		if (File.Exists(path))
 		{
 			StreamReader streamReader = new StreamReader(path);
-			string text = null;
-			string text2 = streamReader.ReadLine();
-			if (text2 != null)
+			string state = null;
+			string line = streamReader.ReadLine();
+			if (line != null)
 			{
 				do
 				{
-					text += text2;
-					text2 = streamReader.ReadLine();
+					state += line;
+					line = streamReader.ReadLine();
 				}
-				while (text2 != null);
+				while (line != null);
 			}
 			streamReader.Close();
-			ComponentManager.LoadState(text);
+			ComponentManager.LoadState(state);
 		}
 	}
 
 	internal unsafe static void SaveQuickAccessState(QuickAccessToolBarImp* self)
 	{
-		string path = new string(Module1.aju(Module1.GetAirlookManager())) + "\\" + Module1.GetStringRoot((af*)self);
+		string path = new string(Module1.aju(Module1.GetAirlookManager())) + "\\" + Module1.GetStringRoot((StringRoot*)self);
 		string contents = ComponentManager.SaveState();
 		StreamWriter streamWriter = new StreamWriter(path);
 		streamWriter.Write(contents);
@@ -1058,14 +1058,14 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static string GetStringRoot(af* self)
+	internal unsafe static string GetStringRoot(StringRoot* self)
 	{
 		return (string)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static af* SetStringRoot(af* self, string t)
+	internal unsafe static StringRoot* SetStringRoot(StringRoot* self, string t)
 	{
 		GCHandle gchandle = (GCHandle)new IntPtr(*(long*)self);
 		gchandle.Target = t;
@@ -1074,7 +1074,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreeStringRoot(af* self)
+	internal unsafe static void FreeStringRoot(StringRoot* self)
 	{
 		((GCHandle)new IntPtr(*(long*)self)).Free();
 		*(long*)self = 0L;
@@ -1082,7 +1082,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static af* AllocStringRoot(af* self)
+	internal unsafe static StringRoot* AllocStringRoot(StringRoot* self)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(long*)self = (long)intPtr;
@@ -1091,7 +1091,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonTabHost(RibbonTabHost* self, uint flags)
 	{
-		Module1.anv(self);
+		Module1.DestructRibbonTabHost(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -1104,7 +1104,7 @@ internal partial class Module1
 		RibbonBarImp* ptr = *(RibbonBarImp**)self;
 		if (ptr != null)
 		{
-			Module1.apo(ptr);
+			Module1.DestructRibbonBarImp(ptr);
 			Module1.delete(ptr);
 		}
 		*(RibbonBarImp**)self = null;
@@ -1112,7 +1112,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteRibbonBarImp(RibbonBarImp* self, uint flags)
 	{
-		Module1.apo(self);
+		Module1.DestructRibbonBarImp(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -1124,7 +1124,7 @@ internal partial class Module1
 	internal unsafe static bool LoadRibbonBar(RibbonBarHost* self, char* pszFile)
 	{
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
-		return imp != null && Module1.apu(imp, pszFile);
+		return imp != null && Module1.LoadRibbonBar(imp, pszFile);
 	}
 
 	internal unsafe static HWND__* GetRibbonBarWindow(RibbonBarHost* self)
@@ -1137,7 +1137,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.aqc(imp);
+			Module1.RefreshRibbonBar(imp);
 		}
 	}
 
@@ -1146,7 +1146,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.apr(imp, hWnd);
+			Module1.SetRibbonBarParent(imp, hWnd);
 		}
 	}
 
@@ -1155,7 +1155,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.aps(imp);
+			Module1.InitializeRibbonBar(imp);
 		}
 	}
 
@@ -1164,7 +1164,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.aqd(imp);
+			Module1.ResizeRibbonBar(imp);
 		}
 	}
 
@@ -1172,7 +1172,7 @@ internal partial class Module1
 	internal unsafe static bool HasRibbonTab(RibbonBarHost* self, char* tabId)
 	{
 		string text = new string(tabId);
-		return (object)Module1.aqg(*(RibbonBarImp**)self).FindTab(text) != null;
+		return (object)Module1.GetRibbonControl(*(RibbonBarImp**)self).FindTab(text) != null;
 	}
 
 	internal unsafe static void ActivateRibbonTab(RibbonBarHost* self, char* tabId)
@@ -1180,7 +1180,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.apy(imp, tabId);
+			Module1.ActivateRibbonTab(imp, tabId);
 		}
 	}
 
@@ -1190,7 +1190,7 @@ internal partial class Module1
 		char* result;
 		if (imp != null)
 		{
-			result = Module1.apz(imp);
+			result = Module1.GetActiveRibbonTab(imp);
 		}
 		else
 		{
@@ -1204,7 +1204,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.aqa(imp, first, second);
+			Module1.UpdateRibbonTab(imp, first, second);
 		}
 	}
 
@@ -1213,7 +1213,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.aqb(imp, tabId);
+			Module1.ApplyRibbonTab(imp, tabId);
 		}
 	}
 
@@ -1222,7 +1222,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.aqh(imp, mode);
+			Module1.SetRibbonBarMode(imp, mode);
 		}
 	}
 
@@ -1232,7 +1232,7 @@ internal partial class Module1
 		int result;
 		if (imp != null)
 		{
-			result = Module1.aqi(imp);
+			result = Module1.GetRibbonBarMode(imp);
 		}
 		else
 		{
@@ -1246,7 +1246,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.apv(imp);
+			Module1.ShowRibbonBar(imp);
 		}
 	}
 
@@ -1255,7 +1255,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.apw(imp);
+			Module1.HideRibbonBar(imp);
 		}
 	}
 
@@ -1264,7 +1264,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.aqj(imp);
+			Module1.UpdateRibbonBarLayout(imp);
 		}
 	}
 
@@ -1273,7 +1273,7 @@ internal partial class Module1
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
 		if (imp != null)
 		{
-			Module1.aqk(imp, bEnabled);
+			Module1.SetRibbonBarEnabled(imp, bEnabled);
 		}
 	}
 
@@ -1281,12 +1281,12 @@ internal partial class Module1
 	internal unsafe static bool IsRibbonBarEnabled(RibbonBarHost* self)
 	{
 		RibbonBarImp* imp = *(RibbonBarImp**)self;
-		return imp != null && Module1.aql(imp);
+		return imp != null && Module1.IsRibbonBarEnabled(imp);
 	}
 
 	internal unsafe static HWND__* GetRibbonBarWindow(RibbonBarImp* self)
 	{
-		return (HWND__*)Module1.GetHwndSourceRoot((ai*)self).Handle.ToPointer();
+		return (HWND__*)Module1.GetHwndSourceRoot((HwndSourceRoot*)self).Handle.ToPointer();
 	}
 
 	internal unsafe static void InitializeScreenDpi()
@@ -1294,47 +1294,35 @@ internal partial class Module1
 		HDC__* ptr = Module1.GetDC(Module1.GetDesktopWindow());
 		if (ptr != null)
 		{
-			Module1.rx = Module1.GetDeviceCaps(ptr, 88);
-			int dpiX;
-			if (Module1.rx != 0)
+			Module1.screenDpiX = Module1.GetDeviceCaps(ptr, 88);
+			if (Module1.screenDpiX == 0)
 			{
-				dpiX = Module1.rx;
+				Module1.screenDpiX = 96;
 			}
-			else
+			Module1.screenDpiY = Module1.GetDeviceCaps(ptr, 90);
+			if (Module1.screenDpiY == 0)
 			{
-				dpiX = 96;
+				Module1.screenDpiY = 96;
 			}
-			Module1.rx = dpiX;
-			Module1.rw = Module1.GetDeviceCaps(ptr, 90);
-			int dpiY;
-			if (Module1.rw != 0)
-			{
-				dpiY = Module1.rw;
-			}
-			else
-			{
-				dpiY = 96;
-			}
-			Module1.rw = dpiY;
 			Module1.ReleaseDC(Module1.GetDesktopWindow(), ptr);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static CFDRibbonControl GetRibbonControlRoot(ah* self)
+	internal unsafe static CFDRibbonControl GetRibbonControlRoot(RibbonControlRoot* self)
 	{
 		return (CFDRibbonControl)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static CFDRibbonControl RibbonControlRootValue(ah* self)
+	internal unsafe static CFDRibbonControl RibbonControlRootValue(RibbonControlRoot* self)
 	{
 		return (CFDRibbonControl)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static ah* SetRibbonControlRoot(ah* self, CFDRibbonControl t)
+	internal unsafe static RibbonControlRoot* SetRibbonControlRoot(RibbonControlRoot* self, CFDRibbonControl t)
 	{
 		GCHandle gchandle = (GCHandle)new IntPtr(*(long*)self);
 		gchandle.Target = t;
@@ -1343,7 +1331,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreeRibbonControlRoot(ah* self)
+	internal unsafe static void FreeRibbonControlRoot(RibbonControlRoot* self)
 	{
 		((GCHandle)new IntPtr(*(long*)self)).Free();
 		*(long*)self = 0L;
@@ -1351,7 +1339,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static ah* AllocRibbonControlRoot(ah* self)
+	internal unsafe static RibbonControlRoot* AllocRibbonControlRoot(RibbonControlRoot* self)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(long*)self = (long)intPtr;
@@ -1359,20 +1347,20 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static HwndSource GetHwndSourceRoot(ai* self)
+	internal unsafe static HwndSource GetHwndSourceRoot(HwndSourceRoot* self)
 	{
 		return (HwndSource)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static HwndSource HwndSourceRootValue(ai* self)
+	internal unsafe static HwndSource HwndSourceRootValue(HwndSourceRoot* self)
 	{
 		return (HwndSource)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static ai* SetHwndSourceRoot(ai* self, HwndSource t)
+	internal unsafe static HwndSourceRoot* SetHwndSourceRoot(HwndSourceRoot* self, HwndSource t)
 	{
 		GCHandle gchandle = (GCHandle)new IntPtr(*(long*)self);
 		gchandle.Target = t;
@@ -1381,7 +1369,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void FreeHwndSourceRoot(ai* self)
+	internal unsafe static void FreeHwndSourceRoot(HwndSourceRoot* self)
 	{
 		((GCHandle)new IntPtr(*(long*)self)).Free();
 		*(long*)self = 0L;
@@ -1389,7 +1377,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static ai* AllocHwndSourceRoot(ai* self)
+	internal unsafe static HwndSourceRoot* AllocHwndSourceRoot(HwndSourceRoot* self)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(long*)self = (long)intPtr;
@@ -1397,14 +1385,14 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static RibbonTab GetRibbonTabRoot(aj* self)
+	internal unsafe static RibbonTab GetRibbonTabRoot(RibbonTabRoot* self)
 	{
 		return (RibbonTab)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static aj* SetRibbonTabRoot(aj* self, RibbonTab t)
+	internal unsafe static RibbonTabRoot* SetRibbonTabRoot(RibbonTabRoot* self, RibbonTab t)
 	{
 		GCHandle gchandle = (GCHandle)new IntPtr(*(long*)self);
 		gchandle.Target = t;
@@ -1413,13 +1401,13 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreeRibbonTabRoot(aj* self)
+	internal unsafe static void FreeRibbonTabRoot(RibbonTabRoot* self)
 	{
 		((GCHandle)new IntPtr(*(long*)self)).Free();
 		*(long*)self = 0L;
 	}
 
-	internal unsafe static aj* AllocRibbonTabRoot(aj* self, RibbonTab t)
+	internal unsafe static RibbonTabRoot* AllocRibbonTabRoot(RibbonTabRoot* self, RibbonTab t)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(t);
 		*(long*)self = (long)intPtr;
@@ -1427,26 +1415,26 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static RibbonItem GetRibbonItemRoot(al* self)
+	internal unsafe static RibbonItem GetRibbonItemRoot(RibbonItemRoot* self)
 	{
 		return (RibbonItem)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static RibbonItem RibbonItemRootValue(al* self)
+	internal unsafe static RibbonItem RibbonItemRootValue(RibbonItemRoot* self)
 	{
 		return (RibbonItem)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void FreeRibbonItemRoot(al* self)
+	internal unsafe static void FreeRibbonItemRoot(RibbonItemRoot* self)
 	{
 		((GCHandle)new IntPtr(*(long*)self)).Free();
 		*(long*)self = 0L;
 	}
 
-	internal unsafe static al* AllocRibbonItemRoot(al* self, RibbonItem t)
+	internal unsafe static RibbonItemRoot* AllocRibbonItemRoot(RibbonItemRoot* self, RibbonItem t)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(t);
 		*(long*)self = (long)intPtr;
@@ -1455,7 +1443,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static al* SetRibbonItemRoot(al* self, RibbonItem t)
+	internal unsafe static RibbonItemRoot* SetRibbonItemRoot(RibbonItemRoot* self, RibbonItem t)
 	{
 		GCHandle gchandle = (GCHandle)new IntPtr(*(long*)self);
 		gchandle.Target = t;
@@ -1514,7 +1502,7 @@ internal partial class Module1
 
 	internal unsafe static StatusBarHost* GetStatusBarHost()
 	{
-		return Module1.yh;
+		return Module1.statusBarHost;
 	}
 
 	internal unsafe static void* DeleteStatusBarHost(StatusBarHost* self, uint flags)
@@ -1546,7 +1534,7 @@ internal partial class Module1
 		{
 			if (ptr != null)
 			{
-				ptr2 = Module1.auz(ptr);
+				ptr2 = Module1.ConstructToolTipImp(ptr);
 				flag = true;
 			}
 			else
@@ -1589,13 +1577,13 @@ internal partial class Module1
 
 	internal unsafe static void DestroyToolTipHostInstance()
 	{
-		ToolTipHost* ptr = Module1.yt;
-		if (Module1.yt != null)
+		ToolTipHost* ptr = Module1.toolTipHost;
+		if (Module1.toolTipHost != null)
 		{
-			Module1.DestructToolTipHost(Module1.yt);
+			Module1.DestructToolTipHost(Module1.toolTipHost);
 			Module1.delete(ptr);
 		}
-		Module1.yt = null;
+		Module1.toolTipHost = null;
 	}
 
 	internal unsafe static void* DeleteToolTipHost(ToolTipHost* self, uint flags)
@@ -1610,7 +1598,7 @@ internal partial class Module1
 
 	internal unsafe static ToolTipHost* GetToolTipHost()
 	{
-		return Module1.yt;
+		return Module1.toolTipHost;
 	}
 
 	internal unsafe static void ShowToolTip(ToolTipHost* self, char* pszXamlFile, char* pszKey)
@@ -1625,32 +1613,32 @@ internal partial class Module1
 
 	internal unsafe static void DestructToolTipImp(ToolTipImp* self)
 	{
-		Module1.FreeToolTipRoot((an*)self);
+		Module1.FreeToolTipRoot((ToolTipRoot*)self);
 	}
 
 	internal unsafe static void ShowToolTip(ToolTipImp* self, char* pszXamlFile, char* pszKey)
 	{
 		string contentKey = new string(pszKey);
 		string uriString = new string(pszXamlFile);
-		Module1.GetToolTipRoot((an*)self).ContentSource = new UriKey(new Uri(uriString), contentKey);
-		Module1.GetToolTipRoot((an*)self).IsHelpEnabled = true;
-		Module1.GetToolTipRoot((an*)self).Show();
+		Module1.GetToolTipRoot((ToolTipRoot*)self).ContentSource = new UriKey(new Uri(uriString), contentKey);
+		Module1.GetToolTipRoot((ToolTipRoot*)self).IsHelpEnabled = true;
+		Module1.GetToolTipRoot((ToolTipRoot*)self).Show();
 	}
 
 	internal unsafe static void CloseToolTip(ToolTipImp* self, [MarshalAs(UnmanagedType.U1)] bool bImmediately)
 	{
-		Module1.GetToolTipRoot((an*)self).Close(bImmediately);
+		Module1.GetToolTipRoot((ToolTipRoot*)self).Close(bImmediately);
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Autodesk.Internal.Windows.ToolTip GetToolTipRoot(an* self)
+	internal unsafe static Autodesk.Internal.Windows.ToolTip GetToolTipRoot(ToolTipRoot* self)
 	{
 		return (Autodesk.Internal.Windows.ToolTip)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static an* SetToolTipRoot(an* self, Autodesk.Internal.Windows.ToolTip t)
+	internal unsafe static ToolTipRoot* SetToolTipRoot(ToolTipRoot* self, Autodesk.Internal.Windows.ToolTip t)
 	{
 		GCHandle gchandle = (GCHandle)new IntPtr(*(long*)self);
 		gchandle.Target = t;
@@ -1659,7 +1647,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void FreeToolTipRoot(an* self)
+	internal unsafe static void FreeToolTipRoot(ToolTipRoot* self)
 	{
 		((GCHandle)new IntPtr(*(long*)self)).Free();
 		*(long*)self = 0L;
@@ -1667,7 +1655,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static an* AllocToolTipRoot(an* self)
+	internal unsafe static ToolTipRoot* AllocToolTipRoot(ToolTipRoot* self)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(long*)self = (long)intPtr;
@@ -1679,7 +1667,7 @@ internal partial class Module1
 		vaultImp* ptr = *(vaultImp**)self;
 		if (ptr != null)
 		{
-			Module1.awa(ptr);
+			Module1.DestructVaultImp(ptr);
 			Module1.delete(ptr);
 		}
 		*(vaultImp**)self = null;
@@ -1687,7 +1675,7 @@ internal partial class Module1
 
 	internal unsafe static void* DeleteVaultImp(vaultImp* self, uint flags)
 	{
-		Module1.awa(self);
+		Module1.DestructVaultImp(self);
 		if ((flags & 1u) != 0u)
 		{
 			Module1.delete(self);
@@ -1697,13 +1685,13 @@ internal partial class Module1
 
 	internal unsafe static void DestroyVaultHostInstance()
 	{
-		VaultHost* ptr = Module1.zn;
-		if (Module1.zn != null)
+		VaultHost* ptr = Module1.vaultHost;
+		if (Module1.vaultHost != null)
 		{
-			Module1.DestructVaultHost(Module1.zn);
+			Module1.DestructVaultHost(Module1.vaultHost);
 			Module1.delete(ptr);
 		}
-		Module1.zn = null;
+		Module1.vaultHost = null;
 	}
 
 	internal unsafe static void* DeleteVaultHost(VaultHost* self, uint flags)
@@ -1718,7 +1706,7 @@ internal partial class Module1
 
 	internal unsafe static VaultHost* GetVaultHost()
 	{
-		return Module1.zn;
+		return Module1.vaultHost;
 	}
 
 	internal unsafe static void VaultLogin(VaultHost* self)
@@ -1751,18 +1739,18 @@ internal partial class Module1
 
 	internal unsafe static char* QueryVault(VaultHost* self, char* first, char** second, char* third)
 	{
-		return Module1.awj(*(vaultImp**)self, first, second, third);
+		return Module1.QueryVault(*(vaultImp**)self, first, second, third);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool SelectVaultEntity(VaultHost* self, int type, long* id, char** value)
 	{
-		return Module1.awk(*(vaultImp**)self, type, id, value);
+		return Module1.SelectVaultEntity(*(vaultImp**)self, type, id, value);
 	}
 
 	internal unsafe static char* GetVaultInfo(VaultHost* self)
 	{
-		return Module1.awl(*(vaultImp**)self);
+		return Module1.GetVaultInfo(*(vaultImp**)self);
 	}
 
 	internal unsafe static HWND__* GetVaultWindow(vaultImp* self)
@@ -1775,8 +1763,8 @@ internal partial class Module1
 		LoginSettings loginSettings = new LoginSettings();
 		loginSettings.AutoLoginMode = (LoginSettings.AutoLoginModeValues)3;
 		object applicationConfiguration = FormsLibrary.ApplicationConfiguration;
-		Module1.AssignConnectionRoot((at*)self, VaultFormsLibrary.Login(loginSettings));
-		if (Module1.ConnectionRootValue((at*)self) != null)
+		Module1.AssignConnectionRoot((ConnectionRoot*)self, VaultFormsLibrary.Login(loginSettings));
+		if (Module1.ConnectionRootValue((ConnectionRoot*)self) != null)
 		{
 			FormsLibrary.ApplicationPreferences.Save();
 		}
@@ -1786,8 +1774,8 @@ internal partial class Module1
 	{
 		LoginSettings loginSettings = new LoginSettings();
 		object applicationConfiguration = FormsLibrary.ApplicationConfiguration;
-		Module1.AssignConnectionRoot((at*)self, VaultFormsLibrary.Login(loginSettings));
-		if (Module1.ConnectionRootValue((at*)self) != null)
+		Module1.AssignConnectionRoot((ConnectionRoot*)self, VaultFormsLibrary.Login(loginSettings));
+		if (Module1.ConnectionRootValue((ConnectionRoot*)self) != null)
 		{
 			FormsLibrary.ApplicationPreferences.Save();
 		}
@@ -1795,14 +1783,14 @@ internal partial class Module1
 
 	internal unsafe static void VaultLogout(vaultImp* self)
 	{
-		VaultLibrary.ConnectionManager.LogOut(Module1.ConnectionRootValue((at*)self));
-		Module1.AssignConnectionRoot((at*)self, (Connection)null);
+		VaultLibrary.ConnectionManager.LogOut(Module1.ConnectionRootValue((ConnectionRoot*)self));
+		Module1.AssignConnectionRoot((ConnectionRoot*)self, (Connection)null);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsVaultConnected(vaultImp* self)
 	{
-		return Module1.ConnectionRootValue((at*)self) != null && Module1.GetConnectionRoot((at*)self).IsConnected;
+		return Module1.ConnectionRootValue((ConnectionRoot*)self) != null && Module1.GetConnectionRoot((ConnectionRoot*)self).IsConnected;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1814,30 +1802,30 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsVaultAvailable(vaultImp* self)
 	{
-		return Module1.ConnectionRootValue((at*)self) != null && Module1.GetConnectionRoot((at*)self).IsConnected;
+		return Module1.ConnectionRootValue((ConnectionRoot*)self) != null && Module1.GetConnectionRoot((ConnectionRoot*)self).IsConnected;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool UploadToVault(vaultImp* self, char* localPath, long targetFolderId, long referencedFileId, char* comment)
 	{
-		WebServices.FileAssocParam[] array = null;
+		WebServices.FileAssocParam[] fileAssociations = null;
 		FileIteration fileIteration = null;
-		if (Module1.ConnectionRootValue((at*)self) == null)
+		if (Module1.ConnectionRootValue((ConnectionRoot*)self) == null)
 		{
 			return false;
 		}
-		if (!Module1.GetConnectionRoot((at*)self).IsConnected)
+		if (!Module1.GetConnectionRoot((ConnectionRoot*)self).IsConnected)
 		{
 			return false;
 		}
 		WebServices.Folder folder = null;
 		try
 		{
-			folder = ((WebServices.DocumentServiceBase)Module1.GetConnectionRoot((at*)self).WebServiceManager.DocumentService).GetFolderById(targetFolderId);
+			folder = ((WebServices.DocumentServiceBase)Module1.GetConnectionRoot((ConnectionRoot*)self).WebServiceManager.DocumentService).GetFolderById(targetFolderId);
 		}
 		catch (SoapException)
 		{
-			folder = ((WebServices.DocumentServiceBase)Module1.GetConnectionRoot((at*)self).WebServiceManager.DocumentService).GetFolderById(1L);
+			folder = ((WebServices.DocumentServiceBase)Module1.GetConnectionRoot((ConnectionRoot*)self).WebServiceManager.DocumentService).GetFolderById(1L);
 		}
 		catch (Exception ex)
 		{
@@ -1845,32 +1833,32 @@ internal partial class Module1
 			return false;
 		}
 		string fileName = Path.GetFileName(new string(localPath));
-		string text = new string(comment);
-		WebServices.File[] array2 = ((WebServices.DocumentServiceBase)Module1.GetConnectionRoot((at*)self).WebServiceManager.DocumentService).GetLatestFilesByFolderId(folder.Id, false);
-		bool flag = false;
-		long num = -1L;
-		if (array2 != null && array2.Length > 0)
+		string commentText = new string(comment);
+		WebServices.File[] folderFiles = ((WebServices.DocumentServiceBase)Module1.GetConnectionRoot((ConnectionRoot*)self).WebServiceManager.DocumentService).GetLatestFilesByFolderId(folder.Id, false);
+		bool fileExists = false;
+		long existingFileId = -1L;
+		if (folderFiles != null && folderFiles.Length > 0)
 		{
-			for (int i = 0; i < array2.Length; i++)
+			for (int i = 0; i < folderFiles.Length; i++)
 			{
-				WebServices.File file = array2[i];
+				WebServices.File file = folderFiles[i];
 				if (file.Name == fileName)
 				{
-					num = file.Id;
-					flag = true;
+					existingFileId = file.Id;
+					fileExists = true;
 				}
 			}
 		}
 		try
 		{
-			WebServices.File fileById = ((WebServices.DocumentServiceBase)Module1.GetConnectionRoot((at*)self).WebServiceManager.DocumentService).GetFileById(referencedFileId);
+			WebServices.File fileById = ((WebServices.DocumentServiceBase)Module1.GetConnectionRoot((ConnectionRoot*)self).WebServiceManager.DocumentService).GetFileById(referencedFileId);
 			long folderId = fileById.FolderId;
-			array = new WebServices.FileAssocParam[]
+			fileAssociations = new WebServices.FileAssocParam[]
 			{
 				new WebServices.FileAssocParam
 				{
 					CldFileId = fileById.Id,
-					ExpectedVaultPath = ((WebServices.DocumentServiceBase)Module1.GetConnectionRoot((at*)self).WebServiceManager.DocumentService).GetFolderById(folderId).FullName,
+					ExpectedVaultPath = ((WebServices.DocumentServiceBase)Module1.GetConnectionRoot((ConnectionRoot*)self).WebServiceManager.DocumentService).GetFolderById(folderId).FullName,
 					RefId = "null",
 					Source = "null",
 					Typ = (WebServices.AssociationType)1
@@ -1879,29 +1867,28 @@ internal partial class Module1
 		}
 		catch (SoapException)
 		{
-			array = null;
+			fileAssociations = null;
 		}
 		FilePathAbsolute fileSystemPath = new FilePathAbsolute(new string(localPath));
 		try
 		{
-			if (flag)
+			if (fileExists)
 			{
-				long[] array4 = new long[1];
-				array4[0] = num;
+				long[] iterationIds = new long[] { existingFileId };
 				fileIteration = null;
-				Module1.GetConnectionRoot((at*)self).FileManager.GetLatestFilesByIterationIds(array4).TryGetValue(num, out fileIteration);
-				AcquireFilesSettings acquireFilesSettings = new AcquireFilesSettings(Module1.ConnectionRootValue((at*)self), true);
+				Module1.GetConnectionRoot((ConnectionRoot*)self).FileManager.GetLatestFilesByIterationIds(iterationIds).TryGetValue(existingFileId, out fileIteration);
+				AcquireFilesSettings acquireFilesSettings = new AcquireFilesSettings(Module1.ConnectionRootValue((ConnectionRoot*)self), true);
 				acquireFilesSettings.DefaultAcquisitionOption = (AcquireFilesSettings.AcquisitionOption)2;
 				acquireFilesSettings.AddEntityToAcquire(fileIteration);
-				IEnumerator enumerator = Module1.GetConnectionRoot((at*)self).FileManager.AcquireFiles(acquireFilesSettings).FileResults.GetEnumerator();
+				IEnumerator enumerator = Module1.GetConnectionRoot((ConnectionRoot*)self).FileManager.AcquireFiles(acquireFilesSettings).FileResults.GetEnumerator();
 				enumerator.MoveNext();
 				fileIteration = ((FileAcquisitionResult)enumerator.Current).File;
-				fileIteration = Module1.GetConnectionRoot((at*)self).FileManager.CheckinFile(fileIteration, text, false, array, (WebServices.BOM)null, true, (string)null, fileIteration.FileClassification, fileIteration.IsHidden, fileSystemPath);
+				fileIteration = Module1.GetConnectionRoot((ConnectionRoot*)self).FileManager.CheckinFile(fileIteration, commentText, false, fileAssociations, (WebServices.BOM)null, true, (string)null, fileIteration.FileClassification, fileIteration.IsHidden, fileSystemPath);
 			}
 			else
 			{
-				VaultFolder folder2 = new VaultFolder(Module1.ConnectionRootValue((at*)self), folder);
-				Module1.GetConnectionRoot((at*)self).FileManager.AddFile(folder2, text, array, (WebServices.BOM)null, 0, false, fileSystemPath);
+				VaultFolder vaultFolder = new VaultFolder(Module1.ConnectionRootValue((ConnectionRoot*)self), folder);
+				Module1.GetConnectionRoot((ConnectionRoot*)self).FileManager.AddFile(vaultFolder, commentText, fileAssociations, (WebServices.BOM)null, 0, false, fileSystemPath);
 			}
 		}
 		catch (Exception ex2)
@@ -1949,14 +1936,14 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static List<IEntity> GetEntityListRoot(aq* self)
+	internal unsafe static List<IEntity> GetEntityListRoot(EntityListRoot* self)
 	{
 		return (List<IEntity>)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static aq* SetEntityListRoot(aq* self, List<IEntity> t)
+	internal unsafe static EntityListRoot* SetEntityListRoot(EntityListRoot* self, List<IEntity> t)
 	{
 		GCHandle gchandle = (GCHandle)new IntPtr(*(long*)self);
 		gchandle.Target = t;
@@ -1965,7 +1952,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void FreeEntityListRoot(aq* self)
+	internal unsafe static void FreeEntityListRoot(EntityListRoot* self)
 	{
 		((GCHandle)new IntPtr(*(long*)self)).Free();
 		*(long*)self = 0L;
@@ -1973,7 +1960,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static aq* AllocEntityListRoot(aq* self)
+	internal unsafe static EntityListRoot* AllocEntityListRoot(EntityListRoot* self)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(long*)self = (long)intPtr;
@@ -1998,29 +1985,28 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Connection GetConnectionRoot(at* self)
+	internal unsafe static Connection GetConnectionRoot(ConnectionRoot* self)
 	{
 		return (Connection)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Connection ConnectionRootValue(at* self)
+	internal unsafe static Connection ConnectionRootValue(ConnectionRoot* self)
 	{
 		return (Connection)((GCHandle)new IntPtr(*(long*)self)).Target;
 	}
 
-	internal unsafe static at* AssignConnectionRoot(at* self, at* other)
+	internal unsafe static ConnectionRoot* AssignConnectionRoot(ConnectionRoot* self, ConnectionRoot* other)
 	{
 		Connection connection = Module1.ConnectionRootValue(other);
-		IntPtr value = new IntPtr(*(long*)self);
-		GCHandle gchandle = (GCHandle)value;
+		GCHandle gchandle = (GCHandle)new IntPtr(*(long*)self);
 		gchandle.Target = connection;
 		return self;
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static at* AssignConnectionRoot(at* self, Connection t)
+	internal unsafe static ConnectionRoot* AssignConnectionRoot(ConnectionRoot* self, Connection t)
 	{
 		GCHandle gchandle = (GCHandle)new IntPtr(*(long*)self);
 		gchandle.Target = t;
@@ -2029,13 +2015,13 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void FreeConnectionRoot(at* self)
+	internal unsafe static void FreeConnectionRoot(ConnectionRoot* self)
 	{
 		((GCHandle)new IntPtr(*(long*)self)).Free();
 		*(long*)self = 0L;
 	}
 
-	internal unsafe static at* AllocConnectionRoot(at* self, Connection t)
+	internal unsafe static ConnectionRoot* AllocConnectionRoot(ConnectionRoot* self, Connection t)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(t);
 		*(long*)self = (long)intPtr;
@@ -2044,7 +2030,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecuritySafeCritical]
-	internal unsafe static at* AllocConnectionRoot(at* self)
+	internal unsafe static ConnectionRoot* AllocConnectionRoot(ConnectionRoot* self)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
 		*(long*)self = (long)intPtr;
@@ -2094,7 +2080,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsModuleInitialized()
 	{
-		return Module1.abs;
+		return Module1.moduleInitialized;
 	}
 
 	internal static void ResetAppDomainInitialized()
@@ -2135,7 +2121,7 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal unsafe static void InitializeDefaultDomain(b.LanguageSupport* self)
 	{
-		Module1.SetStringRoot((af*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		Module1.SetStringRoot((StringRoot*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		Module1.axo();
 	}
 
@@ -2143,7 +2129,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static void RegisterUnloadEvents(b.LanguageSupport* self)
 	{
-		Module1.SetStringRoot((af*)self, "The C++ module failed to load during registration for the unload events.\n");
+		Module1.SetStringRoot((StringRoot*)self, "The C++ module failed to load during registration for the unload events.\n");
 		Module1.RegisterModuleUninitializer(new EventHandler(Module1.OnDomainUnload));
 	}
 
@@ -2175,7 +2161,7 @@ internal partial class Module1
 	{
 		if (Module1.appDomainInitialized != 0 && Interlocked.Exchange(ref Module1.unloadStarted, 1) == 0)
 		{
-			bool flag = Interlocked.Decrement(ref Module1.abv) == 0;
+			bool flag = Interlocked.Decrement(ref Module1.moduleRefCount) == 0;
 			Module1.RunAppExitCallback();
 			if (flag)
 			{
@@ -2191,7 +2177,7 @@ internal partial class Module1
 	{
 		try
 		{
-			bool flag = Interlocked.Decrement(ref Module1.abv) == 0;
+			bool flag = Interlocked.Decrement(ref Module1.moduleRefCount) == 0;
 			Module1.RunAppExitCallback();
 			if (flag)
 			{
@@ -2211,14 +2197,14 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static b.LanguageSupport* ConstructLanguageSupport(b.LanguageSupport* self)
 	{
-		Module1.AllocStringRoot((af*)self);
+		Module1.AllocStringRoot((StringRoot*)self);
 		return self;
 	}
 
 	[SecurityCritical]
 	internal unsafe static void DestructLanguageSupport(b.LanguageSupport* self)
 	{
-		Module1.FreeStringRoot((af*)self);
+		Module1.FreeStringRoot((StringRoot*)self);
 	}
 
 	[DebuggerStepThrough]
@@ -2230,14 +2216,14 @@ internal partial class Module1
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			Module1.SetStringRoot((af*)self, "The C++ module failed to load.\n");
+			Module1.SetStringRoot((StringRoot*)self, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
 			}
 			finally
 			{
-				Interlocked.Increment(ref Module1.abv);
+				Interlocked.Increment(ref Module1.moduleRefCount);
 				flag = true;
 			}
 			Module1.ayc(self);
@@ -2248,7 +2234,7 @@ internal partial class Module1
 			{
 				Module1.CleanupAfterFailure(self, ex);
 			}
-			Module1.ThrowModuleLoadException(Module1.GetStringRoot((af*)self), ex);
+			Module1.ThrowModuleLoadException(Module1.GetStringRoot((StringRoot*)self), ex);
 		}
 		catch
 		{
@@ -2256,7 +2242,7 @@ internal partial class Module1
 			{
 				Module1.CleanupAfterFailure(self, null);
 			}
-			Module1.ThrowModuleLoadException(Module1.GetStringRoot((af*)self), null);
+			Module1.ThrowModuleLoadException(Module1.GetStringRoot((StringRoot*)self), null);
 		}
 	}
 
@@ -2288,7 +2274,7 @@ internal partial class Module1
 	internal unsafe static void SetLockObject(object value)
 	{
 		Module1.lockHandle = null;
-		Module1.ayo(value);
+		Module1.AllocLockHandle(value);
 	}
 
 	[DebuggerStepThrough]
@@ -2296,7 +2282,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsLockCreated()
 	{
-		return Module1.ayp() != null;
+		return Module1.GetLockObject() != null;
 	}
 
 	[SecurityCritical]
@@ -2318,7 +2304,7 @@ internal partial class Module1
 		Module1.lockRefCount--;
 		if (Module1.lockRefCount == 0)
 		{
-			Module1.ayq();
+			Module1.FreeLockHandle();
 		}
 	}
 
@@ -2326,14 +2312,14 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static void EnterLock()
 	{
-		Monitor.Enter(Module1.ayp());
+		Monitor.Enter(Module1.GetLockObject());
 	}
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
 	internal static void ExitLock()
 	{
-		Monitor.Exit(Module1.ayp());
+		Monitor.Exit(Module1.GetLockObject());
 	}
 
 	[SecurityCritical]
@@ -2389,9 +2375,9 @@ internal partial class Module1
 		if (Module1.AddLockRefAndCheck() == flag)
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(256);
-			Module1.ady = (delegate*<void>*)Module1.EncodePointer(intPtr.ToPointer());
-			Module1.aec = Module1.ady;
-			Module1.adz = 32uL;
+			Module1.__onexitbegin_m = (delegate*<void>*)Module1.EncodePointer(intPtr.ToPointer());
+			Module1.__onexitend_m = Module1.__onexitbegin_m;
+			Module1.__exit_list_size_m = 32uL;
 			result = 1;
 		}
 		return result;
