@@ -525,11 +525,10 @@ internal partial class Module1
 
 	internal unsafe static void DestroyApplicationMenuHostInstance()
 	{
-		ApplicationMenuHost* ptr = Module1.applicationMenuHost;
 		if (Module1.applicationMenuHost != null)
 		{
 			Module1.DestructApplicationMenuHost(Module1.applicationMenuHost);
-			Module1.delete(ptr);
+			Module1.delete(Module1.applicationMenuHost);
 		}
 		Module1.applicationMenuHost = null;
 	}
@@ -609,8 +608,7 @@ internal partial class Module1
 		applicationMenu.RecentDocumentsButton.IsVisible = false;
 		applicationMenu.OpenDocumentsButton.IsVisible = false;
 		applicationMenu.IsDocumentViewButtonVisible = false;
-		string text = new string(Module1.akm(Module1.GetAirlookManager(), 1));
-		applicationMenu.ExitButton.Text = text;
+		applicationMenu.ExitButton.Text = new string(Module1.akm(Module1.GetAirlookManager(), 1));
 	}
 
 	internal unsafe static void HideApplicationMenu(ApplicationMenuImp* self)
@@ -659,12 +657,9 @@ internal partial class Module1
 			DocumentItem documentItem = new DocumentItem();
 			documentItem.FullName = text;
 			documentItem.Text = Path.GetFileName(text);
-			DateTime lastWriteTime = File.GetLastWriteTime(text);
-			documentItem.LastWriteTime = lastWriteTime;
-			DateTime lastAccessTime = File.GetLastAccessTime(text);
-			documentItem.LastAccessTime = lastAccessTime;
-			int count = items.Count;
-			documentItem.Id = "ID_RecentFile_" + count.ToString();
+			documentItem.LastWriteTime = File.GetLastWriteTime(text);
+			documentItem.LastAccessTime = File.GetLastAccessTime(text);
+			documentItem.Id = "ID_RecentFile_" + items.Count.ToString();
 			items.Add(documentItem);
 		}
 	}
@@ -701,11 +696,10 @@ internal partial class Module1
 
 	internal unsafe static void DestroyInfoCenterHostInstance()
 	{
-		InfoCenterHost* ptr = Module1.infoCenterHost;
 		if (Module1.infoCenterHost != null)
 		{
 			Module1.DestructInfoCenterHost(Module1.infoCenterHost);
-			Module1.delete(ptr);
+			Module1.delete(Module1.infoCenterHost);
 		}
 		Module1.infoCenterHost = null;
 	}
@@ -796,11 +790,10 @@ internal partial class Module1
 
 	internal unsafe static void DestroyQuickAccessToolBarHostInstance()
 	{
-		QuickAccessToolBarHost* ptr = Module1.quickAccessToolBarHost;
 		if (Module1.quickAccessToolBarHost != null)
 		{
 			Module1.DestructQuickAccessToolBarHost(Module1.quickAccessToolBarHost);
-			Module1.delete(ptr);
+			Module1.delete(Module1.quickAccessToolBarHost);
 		}
 		Module1.quickAccessToolBarHost = null;
 	}
@@ -964,11 +957,9 @@ internal partial class Module1
 	{
 		ComponentManager.QuickAccessToolBar.DefaultCommands = QuickAccessStandardCommands.None;
 		RibbonButton ribbonButton = new RibbonButton();
-		char* ptr = Module1.akm(Module1.GetAirlookManager(), 0);
-		ribbonButton.Text = new string(ptr);
+		ribbonButton.Text = new string(Module1.akm(Module1.GetAirlookManager(), 0));
 		ribbonButton.Id = "ID_Options";
-		char* ptr2 = Module1.akm(Module1.GetAirlookManager(), 0);
-		ribbonButton.Description = new string(ptr2);
+		ribbonButton.Description = new string(Module1.akm(Module1.GetAirlookManager(), 0));
 		BitmapImage bitmapImage = new BitmapImage();
 		bitmapImage.BeginInit();
 		bitmapImage.UriSource = new Uri("pack://application:,,,/AirLookResources;component/QAT/UJM_Options_16.ico", UriKind.RelativeOrAbsolute);
@@ -1577,11 +1568,10 @@ internal partial class Module1
 
 	internal unsafe static void DestroyToolTipHostInstance()
 	{
-		ToolTipHost* ptr = Module1.toolTipHost;
 		if (Module1.toolTipHost != null)
 		{
 			Module1.DestructToolTipHost(Module1.toolTipHost);
-			Module1.delete(ptr);
+			Module1.delete(Module1.toolTipHost);
 		}
 		Module1.toolTipHost = null;
 	}
@@ -1685,11 +1675,10 @@ internal partial class Module1
 
 	internal unsafe static void DestroyVaultHostInstance()
 	{
-		VaultHost* ptr = Module1.vaultHost;
 		if (Module1.vaultHost != null)
 		{
 			Module1.DestructVaultHost(Module1.vaultHost);
-			Module1.delete(ptr);
+			Module1.delete(Module1.vaultHost);
 		}
 		Module1.vaultHost = null;
 	}
